@@ -136,8 +136,8 @@ namespace OCD
                 RotationAngle %= circle;
                 float positionX = Position.X + texture.Width / 2 * (int)Direction;
                 //figure out where we are and where we are going
-                int tileX = (int)Math.Floor(positionX / OCD.Level.TileWidth) - (int)Direction;
-                int tileY = (int)Math.Floor(Position.Y / OCD.Level.TileHeight);
+                int tileX = (int)Math.Floor(positionX / Tile.Width) - (int)Direction;
+                int tileY = (int)Math.Floor(Position.Y / Tile.Height);
 
                 if (!stop)
                 {

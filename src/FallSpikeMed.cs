@@ -140,15 +140,15 @@ namespace OCD
 
             #region Position Fall
             Rectangle bounds = BoundingRectangle;
-            int leftTile = (int)Math.Floor((float)bounds.Left / OCDCommon.TileWidth);
-            int rightTile = (int)Math.Ceiling((float)bounds.Right / OCDCommon.TileWidth) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / OCDCommon.TileHeight);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / OCDCommon.TileHeight)) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling((float)bounds.Right / Tile.Width) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
             // Adding direction back to y gives floor(yOffset / TileHeight). That is the tile
             // holding the leading edge: the bottom edge when falling, the top edge when rising.
             float yOffset = Position.Y + (texture.Height * (int)this.direction)/2;
-            int y = (int)Math.Floor(yOffset / OCDCommon.TileHeight) - (int)this.direction;
-            int x = (int)Math.Floor((Position.X) / OCDCommon.TileWidth);
+            int y = (int)Math.Floor(yOffset / Tile.Height) - (int)this.direction;
+            int x = (int)Math.Floor((Position.X) / Tile.Width);
 
 
             //Collision with platforms

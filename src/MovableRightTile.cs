@@ -102,8 +102,8 @@ namespace OCD
             //get our current position
             float positionX = Position.X + localBounds.Width / 2 * (int)Direction;
             //figure out where we are and where we are going
-            int tileX = (int)Math.Floor(positionX / OCD.Level.TileWidth) - (int)Direction;
-            int tileY = (int)Math.Floor(Position.Y / OCD.Level.TileHeight);
+            int tileX = (int)Math.Floor(positionX / Tile.Width) - (int)Direction;
+            int tileY = (int)Math.Floor(Position.Y / Tile.Height);
             if (waitTime > 0)
             {
                 // waiting has a timer, loose one and  when it hit 0 witch direction

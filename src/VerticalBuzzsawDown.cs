@@ -110,9 +110,9 @@ namespace OCD
             float y = Position.Y + ((texture.Height / 2) * (int)direction);
             // Stepped back one tile against direction. The check below adds direction again, so it
             // tests the row that holds the leading edge.
-            int saw_Left_Boundary = (int)Math.Floor(y / Level.TileHeight) - (int)direction;
+            int saw_Left_Boundary = (int)Math.Floor(y / Tile.Height) - (int)direction;
 
-            int saw_Vertical_Boundary = (int)Math.Floor(Position.X / Level.TileWidth);
+            int saw_Vertical_Boundary = (int)Math.Floor(Position.X / Tile.Width);
 
             if (waitTime > 0)
             {
