@@ -74,7 +74,7 @@ namespace OCD
 
         private void optionsMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new PauseOptions(), ControllingPlayer);
+            ScreenManager.AddScreen(new OptionsMenuScreen(), ControllingPlayer);
         }
 
         private void restartStageMenuEntrySelected(object sender, PlayerIndexEventArgs e)
