@@ -299,6 +299,16 @@ namespace OCD
         }
 
         /// <summary>
+        /// Whether the player stands on a moving platform, after which he is separated from it.
+        /// </summary>
+        private bool Ride(ref Rectangle bounds, TileCollision collision, Rectangle tileBounds)
+        {
+            bool standsOn = StandsOn(bounds, tileBounds);
+            bounds = HandleCollision(bounds, collision, tileBounds);
+            return standsOn;
+        }
+
+        /// <summary>
         /// Detects and resolves all collisions between the player and the moving platforms, the
         /// shown disappearing tiles and the neighbouring grid tiles, and tells each platform and
         /// travelator whether the player stands on it so the level carries him.
@@ -316,30 +326,15 @@ namespace OCD
             isOnGround = false;
 
             foreach (MovableTile tile in level.movableTiles)
-            {
-                tile.PlayerIsOn = StandsOn(bounds, tile.BoundingRectangle);
-                bounds = HandleCollision(bounds, tile.Collision, tile.BoundingRectangle);
-            }
+                tile.PlayerIsOn = Ride(ref bounds, tile.Collision, tile.BoundingRectangle);
             foreach (MovableRightTile tile in level.movableRightTiles)
-            {
-                tile.PlayerIsOn = StandsOn(bounds, tile.BoundingRectangle);
-                bounds = HandleCollision(bounds, tile.Collision, tile.BoundingRectangle);
-            }
+                tile.PlayerIsOn = Ride(ref bounds, tile.Collision, tile.BoundingRectangle);
             foreach (MovableVertical tile in level.movableVerticalTiles)
-            {
-                tile.PlayerIsOn = StandsOn(bounds, tile.BoundingRectangle);
-                bounds = HandleCollision(bounds, tile.Collision, tile.BoundingRectangle);
-            }
+                tile.PlayerIsOn = Ride(ref bounds, tile.Collision, tile.BoundingRectangle);
             foreach (FallingTile tile in level.fallingTiles)
-            {
-                tile.PlayerIsOn = StandsOn(bounds, tile.BoundingRectangle);
-                bounds = HandleCollision(bounds, tile.Collision, tile.BoundingRectangle);
-            }
+                tile.PlayerIsOn = Ride(ref bounds, tile.Collision, tile.BoundingRectangle);
             foreach (FallingTileLarge tile in level.fallingTilesLarge)
-            {
-                tile.PlayerIsOn = StandsOn(bounds, tile.BoundingRectangle);
-                bounds = HandleCollision(bounds, tile.Collision, tile.BoundingRectangle);
-            }
+                tile.PlayerIsOn = Ride(ref bounds, tile.Collision, tile.BoundingRectangle);
 
             // Travelators are solid in the grid; here they only learn who rides them.
             foreach (TravelatorLeft tile in level.travelatorLeftTiles)
