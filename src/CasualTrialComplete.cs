@@ -207,16 +207,16 @@ namespace OCD
             				
             	                }
             	            });
+            	    }
             				
-            				// This runs right after both saves are queued and does not wait for
-            				// them to complete. Only the trial stage goes on to the purchase
+            				// This runs whether or not the device was ready, and does not wait for the
+            				// saves to complete. Only the trial stage goes on to the purchase
             				// screen.
             				MediaPlayer.Stop();
             				if(levelIndex == 9)
             				{
             					this.ScreenManager.AddScreen(new PurchaseScreen(), ControllingPlayer);
             				}
-            	    }
             	}
             	catch{
             		// If saving throws, the same exit path runs without saving, so a storage error

@@ -28,17 +28,15 @@ namespace OCD
 
             // v - Center = direction vector distance to the center for
             // potential collision.
-            // If it intersects it should be within the Circle radius and
-            // have a length that is greater than zero.
+            // If it intersects it should be within the Circle radius.
             Vector2 direction = v - Center;
 
             // Get the squared length.
             float distanceSquared = direction.LengthSquared();
 
-            // A centre exactly inside the rectangle gives distance zero and so returns false, and
-            // touching at exactly the radius does not count either.
-            return ((distanceSquared > 0) &&
-                (distanceSquared < (Radius * Radius)));
+            // A centre inside the rectangle gives distance zero and so intersects; touching at
+            // exactly the radius does not count.
+            return distanceSquared < (Radius * Radius);
         }
     }
 }

@@ -107,7 +107,7 @@ namespace OCD
             }
             if (pageNumber >= 2)
             {
-                spriteBatch.Draw(page2, new Vector2(fullscreen.Center.X, 355), null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha), 0, new Vector2(page1.Width / 2, page1.Height / 2), 1, 0, 0);
+                spriteBatch.Draw(page2, new Vector2(fullscreen.Center.X, 355), null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha), 0, new Vector2(page2.Width / 2, page2.Height / 2), 1, 0, 0);
             }
 
             if (OptionsMenuScreen.staticOn)

@@ -312,13 +312,13 @@ namespace OCD
 
             if (isRunning)
             {
-                MaxMoveSpeed = -400;
+                MaxMoveSpeed = 400;
                 JumpLaunchVelocity = -3500;
                 MaxFallSpeed = 750;
             }
             else
             {
-                MaxMoveSpeed = -290;
+                MaxMoveSpeed = 290;
                 JumpLaunchVelocity = -3500;
                 MaxFallSpeed = 750;
 

@@ -59,6 +59,8 @@ namespace OCD
             // With one texture, any index modulo 1 is 0, negative ones included.
             spriteBatch.Draw(Textures[leftTextureIndex % Textures.Length], new Vector2(currentPositionXAxis, currentPositionYAxis), Color.White);
             spriteBatch.Draw(Textures[rigtTextureIndex % Textures.Length], new Vector2(currentPositionXAxis + width, currentPositionYAxis), Color.White);
+            spriteBatch.Draw(Textures[leftTextureIndex % Textures.Length], new Vector2(currentPositionXAxis, currentPositionYAxis + height), Color.White);
+            spriteBatch.Draw(Textures[rigtTextureIndex % Textures.Length], new Vector2(currentPositionXAxis + width, currentPositionYAxis + height), Color.White);
         }
     }
 }

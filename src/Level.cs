@@ -3004,9 +3004,9 @@ namespace OCD
                 float movementY = 0.0f;
 
                 //x
-                if (DemoPlayer.Position.X > left)
+                if (DemoPlayer.Position.X < left)
                     movementX = DemoPlayer.Position.X - left;
-                else if (DemoPlayer.Position.X < right)
+                else if (DemoPlayer.Position.X > right)
                     movementX = DemoPlayer.Position.X - right;
 
                 //y

@@ -178,13 +178,13 @@ namespace OCD
             else
             {
                 // The navigation in the catch mirrors the try block so the player still leaves
-                // this screen if saving throws. If the device is merely not ready, the early
-                // return keeps the player here instead.
+                // this screen if saving throws. If the device is merely not ready, the saves are
+                // skipped and the player leaves all the same.
                 try
                 {
                     // Only save if the storage device is ready
-                    if (!Global.SaveDevice.IsReady)
-                        return;
+                    if (Global.SaveDevice.IsReady)
+                    {
 
                     // Save the scores
                     Global.SaveDevice.SaveAsync(
@@ -244,6 +244,7 @@ namespace OCD
                             writer.WriteLine(PressStartScreen.trialBest);
                         }
                     });
+                    }
 
                     // Stops the results music before the loading screen so it does not carry over.
                     MediaPlayer.Stop();

@@ -123,11 +123,13 @@ namespace OCD
             }
             else // Move in the current direction.
             {
-                // Checks the row one step ahead in the column on either side of tileX; Impassable
-                // and Platform tiles both make it stop.
+                // Checks the row one step ahead in tileX and the column on either side of it;
+                // Impassable and Platform tiles both make it stop.
                 if (Level.GetCollision(tileX - (int)direction, tileYLeft + (int)direction) == TileCollision.Impassable ||
+                   level.GetCollision(tileX, tileYLeft + (int)direction) == TileCollision.Impassable ||
                    level.GetCollision(tileX + (int)direction, tileYLeft + (int)direction) == TileCollision.Impassable ||
                    Level.GetCollision(tileX - (int)direction, tileYLeft + (int)direction) == TileCollision.Platform || 
+                   Level.GetCollision(tileX, tileYLeft + (int)direction) == TileCollision.Platform ||
                    Level.GetCollision(tileX + (int)direction, tileYLeft + (int)direction) == TileCollision.Platform)
                 {
                     velocity = new Vector2(0, 0);

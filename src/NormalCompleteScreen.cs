@@ -203,8 +203,8 @@ namespace OCD
             {
                 try
                 {
-                    // The save and the screen change both sit inside this check. When the save
-                    // device is not ready, a press does nothing and the screen stays up.
+                    // Only the save sits inside this check. The screen change below runs
+                    // either way, so a device that is not ready does not keep the player here.
                     if (Global.SaveDevice.IsReady)
                     {
                         // The game file holds twelve lock flags, one per line, in this exact
@@ -256,6 +256,7 @@ namespace OCD
                                 writer.WriteLine(PressStartScreen.trialBest);
                             }
                         });
+                    }
                         // The jingle is stopped before the loading screen so it does not carry
                         // into the next screen.
                         MediaPlayer.Stop();
@@ -298,7 +299,6 @@ namespace OCD
                         {
                             LoadingScreen.Load(ScreenManager, true, ControllingPlayer, new CasualEndScreen(), new GetReadyScreen(100));
                         }
-                    }
                 }
                 catch
                 {

@@ -254,6 +254,12 @@ namespace OCD
 
                 ScreenManager.FadeBackBufferToBlack(alpha);
             }
+            else if (pauseAlpha > 0)
+            {
+                float alpha = MathHelper.Lerp(1f - TransitionAlpha, 1f, pauseAlpha / 2);
+
+                ScreenManager.FadeBackBufferToBlack(alpha);
+            }
         }
 
         private void DrawShadowedString(SpriteBatch spriteBatch, SpriteFont font,

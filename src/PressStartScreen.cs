@@ -259,7 +259,7 @@ namespace OCD
                                 stream =>
                                 {
                                     // Two lines: music first, then static. A missing line makes
-                                    // Parse throw and skips the menu change below.
+                                    // Parse throw, and the catch below opens the menu instead.
                                     using (var reader = new StreamReader(stream))
                                     {
                                         OptionsMenuScreen.bgMusic = Boolean.Parse(reader.ReadLine());
@@ -290,7 +290,13 @@ namespace OCD
                     }
                     catch
                     {
-
+                        // A save file that cannot be read keeps the defaults for what it did not
+                        // set, and the first load still goes on to the main menu.
+                        if (firstload == true)
+                        {
+                            this.ScreenManager.AddScreen(new MainMenuScreen(), playerIndex);
+                            ExitScreen();
+                        }
                     }
                 };
             }

@@ -97,8 +97,9 @@ namespace OCD
             // 2.5–0.5 up and on; 0.5–0 shake raised. isOn keeps its previous value during the
             // shakes.
             onTimer -= gameTime.ElapsedGameTime;
-            // The sound fires inside 0.1 s windows just before each move, at 5.0 s and at 2.5 s.
-            if(onTimer > TimeSpan.FromSeconds(2.4f) && onTimer <= TimeSpan.FromSeconds(2.5f) || onTimer <= TimeSpan.FromSeconds(5.0f) && onTimer > TimeSpan.FromSeconds(4.9f))
+            // The sound fires once just before each move: on the frame the timer passes 2.5 s, and
+            // on the frame it passes or starts again from 5.0 s.
+            if(onTimer > TimeSpan.FromSeconds(2.5f) - gameTime.ElapsedGameTime && onTimer <= TimeSpan.FromSeconds(2.5f) || onTimer <= TimeSpan.FromSeconds(5.0f) && onTimer >= TimeSpan.FromSeconds(5.0f) - gameTime.ElapsedGameTime)
             {
                 AudioManager.PlaySound("SpikeUp");
             }

@@ -94,7 +94,9 @@ namespace OCD
 
             //sound on
 
-            if ((onTimer > TimeSpan.FromSeconds(2.4) && onTimer <= TimeSpan.FromSeconds(2.5)) || (onTimer <= TimeSpan.FromSeconds(5) && onTimer > TimeSpan.FromSeconds(4.9)))
+            // Once per move: on the frame the timer passes 2.5 s, and on the frame it passes or
+            // starts again from 5 s.
+            if ((onTimer > TimeSpan.FromSeconds(2.5) - gameTime.ElapsedGameTime && onTimer <= TimeSpan.FromSeconds(2.5)) || (onTimer <= TimeSpan.FromSeconds(5) && onTimer >= TimeSpan.FromSeconds(5) - gameTime.ElapsedGameTime))
             {
                 AudioManager.PlaySound("SpikeUp");
             }

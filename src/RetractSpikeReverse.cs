@@ -114,10 +114,11 @@ namespace OCD
         {
             // Animation Timers.
             onTimer -= gameTime.ElapsedGameTime;
-            // Timeline in each 5 s cycle (remaining time): 5–4.8 s plays the rise sound, 5–3 s
-            // spike up and isOn true, 3–2.5 s shaking up, 2.5–2.4 s plays the retract sound,
-            // 2.5–0.5 s spike down and isOn false, 0.5–0 s shaking.
-            if (onTimer > TimeSpan.FromSeconds(2.4) && onTimer <= TimeSpan.FromSeconds(2.5) || (onTimer <= TimeSpan.FromSeconds(5) && onTimer > TimeSpan.FromSeconds(4.8)))
+            // Timeline in each 5 s cycle (remaining time): the rise sound plays once on the first
+            // frame below 5 s, 5–3 s spike up and isOn true, 3–2.5 s shaking up, the retract sound
+            // plays once on the frame that passes 2.5 s, 2.5–0.5 s spike down and isOn false,
+            // 0.5–0 s shaking.
+            if (onTimer > TimeSpan.FromSeconds(2.5) - gameTime.ElapsedGameTime && onTimer <= TimeSpan.FromSeconds(2.5) || (onTimer <= TimeSpan.FromSeconds(5) && onTimer >= TimeSpan.FromSeconds(5) - gameTime.ElapsedGameTime))
             {
                 AudioManager.PlaySound("SpikeUp");
             }

@@ -88,10 +88,10 @@ namespace OCD
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             onTimer -= gameTime.ElapsedGameTime;
 
-            // The sound window is 0.1 s wide for the sink and 0.2 s for the rise, so the cue
-            // repeats on every frame that lands inside it rather than playing once.
-            if (onTimer > TimeSpan.FromSeconds(2.4d) && onTimer <= TimeSpan.FromSeconds(2.5d) ||
-                onTimer <= TimeSpan.FromSeconds(5d) && onTimer > TimeSpan.FromSeconds(4.8d))
+            // The sound window is one frame wide, the frame that passes 2.5 s for the sink and 5 s
+            // for the rise, so the cue plays once per move.
+            if (onTimer > TimeSpan.FromSeconds(2.5d) - gameTime.ElapsedGameTime && onTimer <= TimeSpan.FromSeconds(2.5d) ||
+                onTimer <= TimeSpan.FromSeconds(5d) && onTimer >= TimeSpan.FromSeconds(5d) - gameTime.ElapsedGameTime)
             {
                 AudioManager.PlaySound("SpikeUp");
             }

@@ -179,14 +179,14 @@ namespace OCD
                                 }
                             }
                         );
-
-                        // The purchase screen is opened only once both saves have been queued and
-                        // the device is ready.
-                        MediaPlayer.Stop();
-
-                        if (levelIndex == 9)
-                            ScreenManager.AddScreen(new PurchaseScreen(), ControllingPlayer);
                     }
+
+                    // The purchase screen is opened once both saves have been queued, or at once
+                    // when the device is not ready.
+                    MediaPlayer.Stop();
+
+                    if (levelIndex == 9)
+                        ScreenManager.AddScreen(new PurchaseScreen(), ControllingPlayer);
                 }
 
                 catch

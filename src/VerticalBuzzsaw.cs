@@ -105,9 +105,10 @@ namespace OCD
             }
             else
             {
-                // Checks the tiles diagonally ahead on both sides, so a wall on either side stops
-                // the saw.
+                // Checks the tile straight ahead and the tiles diagonally ahead on both sides, so
+                // a wall in any of them stops the saw.
                 if (Level.GetCollision(tx - (int)direction, ty + (int)direction) == TileCollision.Impassable ||
+                    level.GetCollision(tx, ty + (int)direction) == TileCollision.Impassable ||
                     level.GetCollision(tx + (int)direction, ty + (int)direction) == TileCollision.Impassable)
                 {
                     velocity = new Vector2(0f, 0.0f);

@@ -127,9 +127,9 @@ namespace OCD
             }
             else
             {
-                // Tests the tiles one column to each side of the saw's column. If either one is
+                // Tests the saw's own column and one column to each side of it. If any one is
                 // impassable, the saw stops.
-                if (Level.GetCollision(saw_Vertical_Boundary - (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable || level.GetCollision(saw_Vertical_Boundary + (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable)
+                if (Level.GetCollision(saw_Vertical_Boundary - (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable || level.GetCollision(saw_Vertical_Boundary, saw_Left_Boundary + (int)direction) == TileCollision.Impassable || level.GetCollision(saw_Vertical_Boundary + (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable)
                 {
                     velocity = new Vector2(0, 0);
                     waitTime = MaxWaitTime;

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using EasyStorage;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -194,6 +195,23 @@ namespace OCD.Tests
             if (!fullCountdown)
                 ready.timer = TimeSpan.FromSeconds(0.1);
             Assert.True(Until(fixture, 240, () => !(Top(fixture) is GetReadyScreen) && Top(fixture).IsActive));
+        }
+
+        /// <summary>
+        /// Draws the stack as the manager does, into a picture of the view, and gives its pixels.
+        /// </summary>
+        public static Color[] Picture(GameFixture fixture)
+        {
+            GraphicsDevice device = fixture.Game.GraphicsDevice;
+            Color[] pixels = new Color[1280 * 720];
+            using (RenderTarget2D target = new RenderTarget2D(device, 1280, 720))
+            {
+                device.SetRenderTarget(target);
+                Manager(fixture).Draw(new GameTime(TimeSpan.Zero, Levels.Frame));
+                device.SetRenderTarget(null);
+                target.GetData(pixels);
+            }
+            return pixels;
         }
 
         public static int Selected(MenuScreen menu)

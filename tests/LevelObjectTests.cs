@@ -1,4 +1,7 @@
+using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace OCD.Tests
@@ -82,6 +85,94 @@ namespace OCD.Tests
             float halted = tile.BoundingRectangle.X;
             Levels.Run(level, 60, null);
             Assert.Equal(halted, tile.BoundingRectangle.X);
+        }
+
+        [Theory]
+        [InlineData('z')]
+        [InlineData('(')]
+        [InlineData('V')]
+        public void VerticalMoversTurnAtATileInTheirOwnColumn(char mover)
+        {
+            // The tiles above and below stand alone in the mover's column, open on both sides.
+            Level level = Levels.Load(fixture,
+                "............",
+                "....:.......",
+                "............",
+                "............",
+                "...." + mover + ".......",
+                "............",
+                "............",
+                "....:.......",
+                "1...........",
+                "EEEEEEEEEEEE");
+            Func<float> y = mover == 'z' ? () => level.verticalBuzzsaws[0].Position.Y
+                : mover == '(' ? () => level.verticalBuzzsawsDown[0].Position.Y
+                : (Func<float>)(() => level.movableVerticalTiles[0].Position.Y);
+            float highest = y(), lowest = y();
+
+            for (int i = 0; i < 300; i++)
+            {
+                Levels.Run(level, 1, null);
+                highest = Math.Min(highest, y());
+                lowest = Math.Max(lowest, y());
+            }
+
+            Assert.True(highest > 2 * Tile.Height && lowest < 7 * Tile.Height, highest + " to " + lowest);
+            Assert.True(lowest - highest > Tile.Height);
+        }
+
+        [Theory]
+        [InlineData('=')]
+        [InlineData('+')]
+        [InlineData('!')]
+        [InlineData('/')]
+        public void RetractSpikeSoundsOnceForEachMove(char spike)
+        {
+            Level level = Levels.Load(fixture,
+                "............",
+                "............",
+                "......" + spike + ".....",
+                "1...........",
+                "EEEEEEEEEEEE");
+            SoundEffectInstance sound = AudioManager.Instance["SpikeUp"];
+            int plays = 0;
+
+            // 7 s from the 7.5 s start: the timer passes 5 s and 2.5 s once each. Each play is
+            // stopped at once, so a second start within the same move would count again.
+            for (int i = 0; i < 420; i++)
+            {
+                Levels.Run(level, 1, null);
+                if (sound.State == SoundState.Playing)
+                {
+                    plays++;
+                    sound.Stop();
+                }
+            }
+
+            Assert.Equal(2, plays);
+        }
+
+        [Fact]
+        public void BackgroundLayerCoversTheViewWhenTheCameraIsLowered()
+        {
+            GraphicsDevice device = fixture.Game.GraphicsDevice;
+            Layer layer = new Layer(fixture.Game.Content, "Backgrounds/Layer0", 1.0f);
+            Color[] pixels = new Color[1280 * 720];
+
+            using (RenderTarget2D target = new RenderTarget2D(device, 1280, 720))
+            using (SpriteBatch spriteBatch = new SpriteBatch(device))
+            {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Transparent);
+                spriteBatch.Begin();
+                layer.Draw(spriteBatch, 0, 100);
+                spriteBatch.End();
+                device.SetRenderTarget(null);
+                target.GetData(pixels);
+            }
+
+            Assert.NotEqual(0, pixels[0].A);
+            Assert.NotEqual(0, pixels[1280 * 719].A);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -144,6 +145,50 @@ namespace OCD.Tests
             TimeSpan completed = level.CompletedTimer;
             Levels.Run(level, 10, null);
             Assert.True(level.CompletedTimer < completed);
+        }
+
+        [Fact]
+        public void GemWhoseCentreIsInsideThePlayerIsCollected()
+        {
+            Level level = Levels.Load(fixture,
+                "............",
+                "............",
+                ".1...G......",
+                "EEEEEEEEEEEE",
+                "............");
+
+            level.Player.Position = level.gems[0].Position;
+            Levels.Run(level, 1, null);
+
+            Assert.Empty(level.gems);
+        }
+
+        [Fact]
+        public void DemoRunnerTurnsAtTheWallAndTheCameraFollowsItBack()
+        {
+            // The only gem lies behind the runner's start: the demo ends only if it turns at the
+            // far wall and runs all the way back.
+            Level level = Levels.Load(fixture,
+                "................................................",
+                "................................................",
+                ":G.b...........................................:",
+                "EEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEE");
+            SpriteBatch spriteBatch = new SpriteBatch(fixture.Game.GraphicsDevice);
+            float camera = 0, furthest = 0, largestStep = 0;
+
+            for (int i = 0; i < 1200 && level.gems.Count > 0; i++)
+            {
+                GameTime gameTime = new GameTime(TimeSpan.FromTicks(Levels.Frame.Ticks * i), Levels.Frame);
+                level.Update(gameTime, new KeyboardState(), new GamePadState(), TimeSpan.Zero);
+                level.Draw(gameTime, spriteBatch);
+                largestStep = Math.Max(largestStep, Math.Abs(level.cameraPositionXAxis - camera));
+                camera = level.cameraPositionXAxis;
+                furthest = Math.Max(furthest, camera);
+            }
+
+            Assert.Empty(level.gems);
+            Assert.True(furthest > 300);
+            Assert.True(largestStep <= 10, "the camera jumped " + largestStep);
         }
 
         [Fact]

@@ -154,6 +154,27 @@ namespace OCD.Tests
         }
 
         [Theory]
+        [InlineData(typeof(TrialGameplayScreen))]
+        [InlineData(typeof(CasualTrialGameplayScreen))]
+        [InlineData(typeof(GameplayScreen))]
+        [InlineData(typeof(NormalGameScreen))]
+        public void PlayDimsBehindThePauseMenu(Type gameplay)
+        {
+            Show(fixture, (GameScreen)Activator.CreateInstance(gameplay, -1));
+            Assert.True(Until(fixture, 300, () => Top(fixture).ScreenState == ScreenState.Active));
+            // The top left corner: play shows there, the pause box does not.
+            Func<Color[], int> corner = pixels => pixels.Take(1280 * 60).Sum(c => c.R + c.G + c.B);
+            int playing = corner(Picture(fixture));
+
+            Press(fixture, Keys.Escape);
+            Open<PauseMenuScreen>(fixture, 1);
+            Frames(fixture, 40);
+
+            int paused = corner(Picture(fixture));
+            Assert.True(playing > 0 && paused < playing * 3 / 4, playing + " then " + paused);
+        }
+
+        [Theory]
         [InlineData(2, typeof(RestartBoxScreen), typeof(GetReadyScreen))]
         [InlineData(3, typeof(MessageBoxScreen), typeof(MainMenuScreen))]
         public void PauseRestartAndQuitAskFirst(int entry, Type box, Type next)
@@ -200,6 +221,26 @@ namespace OCD.Tests
             Press(fixture, Keys.Escape);
             Open<MainMenuScreen>(fixture);
             Assert.Equal(new[] { typeof(DemoScreen), typeof(MainMenuScreen) }, Stack(fixture));
+        }
+
+        [Theory]
+        [InlineData(typeof(CasualTrialComplete), typeof(PurchaseScreen))]
+        [InlineData(typeof(TrialCompleteScreen), typeof(PurchaseScreen))]
+        [InlineData(typeof(NormalCompleteScreen), typeof(NormalLevelSelectScreen))]
+        [InlineData(typeof(LevelCompleteScreen), typeof(LevelSelectScreen))]
+        public void ResultsMoveOnWithoutSavingWhileTheDeviceIsNotReady(Type results, Type next)
+        {
+            Guide.IsTrialMode = next == typeof(PurchaseScreen);
+            // A device that was never selected is not ready.
+            Global.SaveDevice = new SharedSaveDevice();
+            Show(fixture, (GameScreen)Activator.CreateInstance(results, 9, TimeSpan.FromSeconds(100)));
+
+            Press(fixture, Keys.Enter);
+            Frames(fixture, 1);
+            Press(fixture, Keys.Enter);
+
+            Open(fixture, next);
+            Assert.False(saves.Saved(Global.fileName_game) || saves.Saved(Global.fileName_scores));
         }
 
         [Theory]
@@ -319,8 +360,7 @@ namespace OCD.Tests
             Frames(fixture, 2);
             Level level = Field<Level>(Top(fixture), "level");
             level.gems.RemoveRange(1, level.gems.Count - 1);
-            // The player steps up to the last gem from the left (Circle.Intersects is false
-            // when the circle's centre is inside the player's box).
+            // The player steps up to the last gem from the left.
             level.Player.Position = level.gems[0].Position - new Vector2(20, 0);
 
             TimeSpan time = Field<TimeSpan>(Open(fixture, results), "stageTime");

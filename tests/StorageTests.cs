@@ -80,6 +80,16 @@ namespace OCD.Tests
         }
 
         [Fact]
+        public void AnUnreadableSaveStillOpensTheMainMenu()
+        {
+            Write(Global.fileName_game, true, "unlocked");
+
+            PressStart();
+
+            Assert.True(Until(fixture, 60, () => !Stack(fixture).Contains(typeof(PressStartScreen))));
+        }
+
+        [Fact]
         public void OptionsAreSavedOnBackAndReadAtTheNextStart()
         {
             PressStart();
