@@ -198,16 +198,18 @@ namespace OCD.Tests
         }
 
         /// <summary>
-        /// Draws the stack as the manager does, into a picture of the view, and gives its pixels.
+        /// Draws into a clear picture of the view, as the game draws to the screen, and gives its
+        /// pixels.
         /// </summary>
-        public static Color[] Picture(GameFixture fixture)
+        public static Color[] Picture(GameFixture fixture, Action draw)
         {
             GraphicsDevice device = fixture.Game.GraphicsDevice;
             Color[] pixels = new Color[1280 * 720];
             using (RenderTarget2D target = new RenderTarget2D(device, 1280, 720))
             {
                 device.SetRenderTarget(target);
-                Manager(fixture).Draw(new GameTime(TimeSpan.Zero, Levels.Frame));
+                device.Clear(Color.Transparent);
+                draw();
                 device.SetRenderTarget(null);
                 target.GetData(pixels);
             }

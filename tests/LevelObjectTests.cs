@@ -155,21 +155,15 @@ namespace OCD.Tests
         [Fact]
         public void BackgroundLayerCoversTheViewWhenTheCameraIsLowered()
         {
-            GraphicsDevice device = fixture.Game.GraphicsDevice;
             Layer layer = new Layer(fixture.Game.Content, "Backgrounds/Layer0", 1.0f);
-            Color[] pixels = new Color[1280 * 720];
+            SpriteBatch spriteBatch = new SpriteBatch(fixture.Game.GraphicsDevice);
 
-            using (RenderTarget2D target = new RenderTarget2D(device, 1280, 720))
-            using (SpriteBatch spriteBatch = new SpriteBatch(device))
+            Color[] pixels = Drive.Picture(fixture, () =>
             {
-                device.SetRenderTarget(target);
-                device.Clear(Color.Transparent);
                 spriteBatch.Begin();
                 layer.Draw(spriteBatch, 0, 100);
                 spriteBatch.End();
-                device.SetRenderTarget(null);
-                target.GetData(pixels);
-            }
+            });
 
             Assert.NotEqual(0, pixels[0].A);
             Assert.NotEqual(0, pixels[1280 * 719].A);

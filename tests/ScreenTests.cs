@@ -162,15 +162,16 @@ namespace OCD.Tests
         {
             Show(fixture, (GameScreen)Activator.CreateInstance(gameplay, -1));
             Assert.True(Until(fixture, 300, () => Top(fixture).ScreenState == ScreenState.Active));
-            // The top left corner: play shows there, the pause box does not.
-            Func<Color[], int> corner = pixels => pixels.Take(1280 * 60).Sum(c => c.R + c.G + c.B);
-            int playing = corner(Picture(fixture));
+            // The top of the view, as the manager draws it: play shows there, the pause box does not.
+            Func<int> top = () => Picture(fixture, () => Manager(fixture).Draw(new GameTime(TimeSpan.Zero, Levels.Frame)))
+                .Take(1280 * 60).Sum(c => c.R + c.G + c.B);
+            int playing = top();
 
             Press(fixture, Keys.Escape);
             Open<PauseMenuScreen>(fixture, 1);
             Frames(fixture, 40);
 
-            int paused = corner(Picture(fixture));
+            int paused = top();
             Assert.True(playing > 0 && paused < playing * 3 / 4, playing + " then " + paused);
         }
 
