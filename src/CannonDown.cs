@@ -163,10 +163,10 @@ namespace OCD
                     // A 4x4 box at the bullet's centre decides which tiles to test, so the bullet
                     // stops only when its middle enters a wall.
                     Rectangle flareBound = new Rectangle(bulletBounds.Center.X - 2, bulletBounds.Center.Y - 2, 4, 4);
-                    int leftTile = (int)Math.Floor((float)flareBound.Left / 40f);
-                    int rightTile = (int)Math.Ceiling(((float)flareBound.Right / 40f)) - 1;
-                    int topTile = (int)Math.Floor((float)flareBound.Top / 30f);
-                    int bottomTile = (int)Math.Ceiling(((float)flareBound.Bottom / 30f)) - 1;
+                    int leftTile = (int)Math.Floor((float)flareBound.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling(((float)flareBound.Right / Tile.Width)) - 1;
+                    int topTile = (int)Math.Floor((float)flareBound.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling(((float)flareBound.Bottom / Tile.Height)) - 1;
                     for (int y = topTile; y <= bottomTile; ++y)
                     {
                         for (int x = leftTile; x <= rightTile; ++x)

@@ -417,10 +417,10 @@ namespace OCD
             Rectangle bounds = BoundingRectangle;
             // Tiles are 40 wide and 30 high. Right and Bottom are exclusive, hence the -1 after
             // Ceiling: bounds spanning x 85 to 120 cover tile 2 only.
-            int leftTile = (int)Math.Floor((float)bounds.Left / 40);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 40)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 30);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 30)) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
             // Reset flag to search for ground collision.
             isOnGround = false;

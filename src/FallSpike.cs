@@ -133,18 +133,18 @@ namespace OCD
             Rectangle bounds = BoundingRectangle;
             // Tiles are 40 wide by 30 high. The Ceiling - 1 keeps an edge that lies exactly on a
             // tile border from reaching the next tile.
-            int leftTile = (int)Math.Floor(bounds.Left / 40f);
-            int rightTile = (int)Math.Ceiling(bounds.Right / 40f) - 1;
-            int topTile = (int)Math.Floor(bounds.Top / 30f);
-            int bottomTile = (int)Math.Ceiling(bounds.Bottom / 30f) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling((float)bounds.Right / Tile.Width) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / Tile.Height) - 1;
 
             // The probe point is the bottom edge when falling and the top edge when rising, since
             // direction is +1 or -1.
             float bottom = Position.Y + texture.Height / 2 * (int)direction;
             // Stepping back one tile against the direction means the check of findTileY +
             // direction below looks at the tile the leading edge is in.
-            int findTileY = (int)Math.Floor(bottom / 30f) - (int)direction;
-            int findTileX = (int)Math.Floor(Position.X / 40f);
+            int findTileY = (int)Math.Floor(bottom / Tile.Height) - (int)direction;
+            int findTileX = (int)Math.Floor(Position.X / Tile.Width);
 
             for (int y = topTile; y <= bottomTile; ++y)
             {

@@ -195,19 +195,19 @@ namespace OCD
             Rectangle bounds = BoundingRectangle;
             // Tiles here are 40px wide and 30px high, so for example bounds.Left 85 gives column 2
             // and bounds.Bottom 95 gives last row ceil(95/30)-1 = 3.
-            int leftTile = (int)Math.Floor(bounds.Left / 40f);
-            int rightTile = (int)Math.Ceiling(bounds.Right / 40f) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling((float)bounds.Right / Tile.Width) - 1;
 
-            int topTile = (int)Math.Floor(bounds.Top / 30f);
-            int bottomTile = (int)Math.Ceiling(bounds.Bottom / 30f) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / Tile.Height) - 1;
 
             // Takes the block's leading edge: the bottom when it faces Right (down), the top when
             // it faces Left (up).
             float y = (Position.Y + texture.Height / 2 * (int)direction);
             // Subtracting direction and then adding it again in the checks below means the tile
             // tested is the one containing the leading edge.
-            int tileY = (int)Math.Floor(y / 30f) - (int)direction;
-            int tileX = (int)Math.Floor(Position.X / 40f);
+            int tileY = (int)Math.Floor(y / Tile.Height) - (int)direction;
+            int tileX = (int)Math.Floor(Position.X / Tile.Width);
 
             //Resolve collision with platforms
             for (int row = topTile; row <= bottomTile; ++row)

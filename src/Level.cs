@@ -1528,8 +1528,8 @@ namespace OCD
         /// </summary>        
         public Rectangle GetBounds(int x, int y)
         {
-            // This is the pixel rectangle of cell (x, y). With 40×32 tiles, cell (3, 2) covers x
-            // 120 to 160 and y 64 to 96.
+            // This is the pixel rectangle of cell (x, y). With 40×30 tiles, cell (3, 2) covers x
+            // 120 to 160 and y 60 to 90.
             return new Rectangle(x * Tile.Width, y * Tile.Height, Tile.Width, Tile.Height);
         }
 
@@ -1664,7 +1664,7 @@ namespace OCD
                     UpdateCCTV(gameTime);
 
                     // This fires once the player's top edge is at or below the bottom of the grid,
-                    // which is Height * Tile.Height pixels (e.g. 15 rows of 32 px give 480).
+                    // which is Height * Tile.Height pixels (e.g. 15 rows of 30 px give 450).
                     // GetCollision treats rows below the grid as passable, so nothing stops the
                     // fall before this check.
                     if (!(Player.BoundingRectangle.Top < Height * Tile.Height))
@@ -2738,7 +2738,7 @@ namespace OCD
             // transform, in index order, so Layer0 is furthest back.
             if (isDemo)
             {
-                for (int i = 0; i <= 2; ++i) layers[i].Draw(spriteBatch, cameraPositionXAxis, cameraPositionYAxis);
+                for (int i = 0; i <= EntityLayer; ++i) layers[i].Draw(spriteBatch, cameraPositionXAxis, cameraPositionYAxis);
             }
             spriteBatch.End();
 

@@ -105,10 +105,10 @@ namespace OCD
             // Tile rows are 30 pixels and columns 40; a Y of 95 moving in direction 1 gives
             // floor(95/30) - 1 = 2.
             int tileYLeft =
-                (int)Math.Floor(generalYPosition / 30f) -
+                (int)Math.Floor(generalYPosition / Tile.Height) -
                 (int)direction;
 
-            int tileX = (int)Math.Floor(Position.X / 40f);
+            int tileX = (int)Math.Floor(Position.X / Tile.Width);
 
 
             // Calculate velocity.

@@ -68,7 +68,7 @@ namespace OCD
         public void Update(GameTime gameTime)
         {
             float elapsed = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-            float rad = 6.2831855f;
+            float rad = MathHelper.TwoPi;
 
             // The arm turns one radian every 600 ms, so a full turn takes about 3.77 s (2π × 600
             // ms). Subtracting makes it turn the opposite way to an increasing angle.

@@ -230,10 +230,10 @@ namespace OCD
                     Rectangle bulletBounds = new Rectangle(bounds.Center.X - 2, bounds.Center.Y - 2, 4, 4);
                     // Tiles are taken as 40 wide and 30 high; Ceiling minus one gives the last
                     // tile the box covers, e.g. Right 84 -> tile 2.
-                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / 40);
-                    int rightTile = (int)Math.Ceiling((float)bulletBounds.Right / 40) - 1;
-                    int topTile = (int)Math.Floor((float)bulletBounds.Top / 30);
-                    int bottomTile = (int)Math.Ceiling((float)bulletBounds.Bottom / 30) - 1;
+                    int leftTile = (int)Math.Floor((float)bulletBounds.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling((float)bulletBounds.Right / Tile.Width) - 1;
+                    int topTile = (int)Math.Floor((float)bulletBounds.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling((float)bulletBounds.Bottom / Tile.Height) - 1;
 
                     for (int y = topTile; y <= bottomTile; ++y)
                     {
