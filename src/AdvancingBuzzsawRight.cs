@@ -106,7 +106,7 @@ namespace OCD
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             spawnTimer -= gameTime.ElapsedGameTime;
 
-            float rotation = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+            float milliseconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             // Spin-up, counting down from 3 s: no spin for the first second, then 1 rad/s, then 2
             // rad/s. After that the timer is pinned at zero, the saw spins at 4 rad/s, and a
@@ -139,7 +139,7 @@ namespace OCD
             // The stop flag halts motion without stopping the spin.
             if (startTimer <= TimeSpan.Zero)
             {
-                RotationAngle += rotation;
+                RotationAngle += milliseconds;
                 float circle = MathHelper.Pi * 2.0f;
                 RotationAngle %= circle;
 

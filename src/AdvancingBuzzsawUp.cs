@@ -97,7 +97,7 @@ namespace OCD
         {
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             spawnTimer -= gameTime.ElapsedGameTime;
-            float rotation = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+            float milliseconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             // Remaining spawnTimer selects the phase: nothing from 3 to 2 s, then 1 rad/s, 2 rad/s
             // and 4 rad/s as the timer runs out.
@@ -131,7 +131,7 @@ namespace OCD
             {
                 // Once moving, raw milliseconds are subtracted each frame, which outweighs the +4
                 // rad/s still added above.
-                RotationAngle -= rotation;
+                RotationAngle -= milliseconds;
                 float circle = MathHelper.TwoPi;
                 RotationAngle %= circle;
 

@@ -162,11 +162,11 @@ namespace OCD
                     }
                     // A 4x4 box at the bullet's centre decides which tiles to test, so the bullet
                     // stops only when its middle enters a wall.
-                    Rectangle flareBound = new Rectangle(bulletBounds.Center.X - 2, bulletBounds.Center.Y - 2, 4, 4);
-                    int leftTile = (int)Math.Floor((float)flareBound.Left / Tile.Width);
-                    int rightTile = (int)Math.Ceiling(((float)flareBound.Right / Tile.Width)) - 1;
-                    int topTile = (int)Math.Floor((float)flareBound.Top / Tile.Height);
-                    int bottomTile = (int)Math.Ceiling(((float)flareBound.Bottom / Tile.Height)) - 1;
+                    Rectangle tileBounds = new Rectangle(bulletBounds.Center.X - 2, bulletBounds.Center.Y - 2, 4, 4);
+                    int leftTile = (int)Math.Floor((float)tileBounds.Left / Tile.Width);
+                    int rightTile = (int)Math.Ceiling(((float)tileBounds.Right / Tile.Width)) - 1;
+                    int topTile = (int)Math.Floor((float)tileBounds.Top / Tile.Height);
+                    int bottomTile = (int)Math.Ceiling(((float)tileBounds.Bottom / Tile.Height)) - 1;
                     for (int y = topTile; y <= bottomTile; ++y)
                     {
                         for (int x = leftTile; x <= rightTile; ++x)
@@ -174,9 +174,9 @@ namespace OCD
                             TileCollision collision = Level.GetCollision(x, y);
                             if (collision == TileCollision.Impassable )
                             {
-                                // The flare box lies inside the bullet bounds, so a bullet whose
+                                // The tile box lies inside the bullet bounds, so a bullet whose
                                 // centre is in an Impassable tile is always removed.
-                                if (bulletBounds.Intersects(flareBound))
+                                if (bulletBounds.Intersects(tileBounds))
                                 {
                                     hitPosition = new Vector2(bullet.position.X + bullet.sprite.Width / 2, bullet.position.Y + bullet.sprite.Height * 2);
                                     hit.PlayAnimation(hitLanded);

@@ -149,12 +149,12 @@ namespace OCD
             string levelPath = string.Format("Content/CasualEnd/{0}.txt", levelIndex);
             // Every level needs a matching file under both CasualEnd and CasualEndBG with the same
             // index.
-            string levelPath2 = string.Format("Content/CasualEndBG/{0}.txt", levelIndex);
+            string bgPath = string.Format("Content/CasualEndBG/{0}.txt", levelIndex);
             using (Stream fileStream = TitleContainer.OpenStream(levelPath))
             {
-                using (Stream fileStream2 = TitleContainer.OpenStream(levelPath2))
+                using (Stream bgFileStream = TitleContainer.OpenStream(bgPath))
                 {
-                    level = new Level(ScreenManager.Game.Services, fileStream, fileStream2, levelIndex, lives);
+                    level = new Level(ScreenManager.Game.Services, fileStream, bgFileStream, levelIndex, lives);
                 }
             }
         }

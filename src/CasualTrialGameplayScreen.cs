@@ -229,8 +229,8 @@ namespace OCD
             // Layout and background layer share the same index and are passed to Level along with
             // the current lives.
             using (Stream fileStream = TitleContainer.OpenStream(levelPath))
-                using (Stream fileStream2 = TitleContainer.OpenStream(levelBg))
-                    level = new Level(ScreenManager.Game.Services, fileStream, fileStream2, levelIndex, lives);
+                using (Stream bgFileStream = TitleContainer.OpenStream(levelBg))
+                    level = new Level(ScreenManager.Game.Services, fileStream, bgFileStream, levelIndex, lives);
 
 
         }

@@ -26,13 +26,13 @@ namespace OCD
         {
             tvStaticMove = new Random();
             // Create our menu entries.
-            MenuEntry continueGameMenuEntry = new MenuEntry("Back");
+            MenuEntry backMenuEntry = new MenuEntry("Back");
 
             // Hook up menu event handlers.
-            continueGameMenuEntry.Selected += OnCancel;
+            backMenuEntry.Selected += OnCancel;
 
             // Add entries to the menu.
-            MenuEntries.Add(continueGameMenuEntry);
+            MenuEntries.Add(backMenuEntry);
             // Menu beeps are off while this screen is open; OnCancel turns them back on when it
             // closes.
             MenuScreen.beepOn = false;

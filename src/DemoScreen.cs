@@ -127,8 +127,8 @@ namespace OCD
             // Both streams are disposed once the Level constructor returns, so Level must read
             // them fully there.
             using (Stream fileStream = TitleContainer.OpenStream(levelPath))
-            using (Stream fileStream2 = TitleContainer.OpenStream(bgLayersPath))
-                level = new Level(ScreenManager.Game.Services, fileStream, fileStream2, levelIndex, lives);
+            using (Stream bgLayersStream = TitleContainer.OpenStream(bgLayersPath))
+                level = new Level(ScreenManager.Game.Services, fileStream, bgLayersStream, levelIndex, lives);
         }
 
         private void ReloadCurrentLevel()
@@ -175,10 +175,10 @@ namespace OCD
             {
                 // Lerp with amount 0 returns its first argument, so this equals 1 -
                 // TransitionAlpha.
-                float amount =
+                float alpha =
                         MathHelper.Lerp(1f - TransitionAlpha, 1f, 0);
 
-                ScreenManager.FadeBackBufferToBlack(amount);
+                ScreenManager.FadeBackBufferToBlack(alpha);
             }
         }
     }

@@ -270,8 +270,8 @@ namespace OCD
             //  and since atan2(F - C) = atan2(F) - atan2(C),
             //   atan2(xCy) = atan2(Fy - Cy, Fx - Cx) - atan2(Cy - Cy, Cx - Cx)
             //              = atan2(Fy - Cy, Fx - Cx) - 0
-            //              = difAngle - 0 = difAngle
-            // so difAngle is the angle we're looking for.  the problem is that
+            //              = desiredAngle - 0 = desiredAngle
+            // so desiredAngle is the angle we're looking for.  the problem is that
             // angles wrap around, so if we want to turn from 3 to 1 we want to move
             // counterclockwise, but if we want to turn from 1 to 3 we want to move
             // clockewise.  In general, we want to move the shortest path which will
@@ -284,11 +284,11 @@ namespace OCD
             // determine the desired angle
             float deltaX = faceThis.X - position.X;
             float deltaY = faceThis.Y - position.Y;
-            float difAngle = (float)Math.Atan2(deltaY, deltaX);
+            float desiredAngle = (float)Math.Atan2(deltaY, deltaX);
 
             // wrap them around to the -pi..pi range.  this is just the turning
             // delta, though, so the turning is clamped between -pi..pi.
-            float angleDelta = WrapAngle(difAngle - currentAngle);
+            float angleDelta = WrapAngle(desiredAngle - currentAngle);
             // Limiting each step to turnSpeed means a large gap is closed over several updates
             // instead of at once.
             angleDelta = MathHelper.Clamp(angleDelta, -turnSpeed, turnSpeed);

@@ -128,11 +128,11 @@ namespace OCD
         /// </summary>
         public void Update(GameTime gameTime)
         {
-            float posX = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            float posXms = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            float deltaMilliseconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             // Rotate Right
-            RotationAngle -= (posXms);
+            RotationAngle -= (deltaMilliseconds);
 
             float circle = MathHelper.TwoPi;
 
@@ -176,7 +176,7 @@ namespace OCD
                 else
                 {
                     // Move in the current direction.
-                    velocity = new Vector2((int)direction * MoveSpeed * posX, 0);
+                    velocity = new Vector2((int)direction * MoveSpeed * elapsed, 0);
                     // Moving Horizontally
                     position += velocity;
                 }

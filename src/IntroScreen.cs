@@ -213,8 +213,8 @@ namespace OCD
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle titleSafeArea = new Rectangle(0, 0, viewport.Width, viewport.Height);
-            Vector2 center = new Vector2(titleSafeArea.Center.X, titleSafeArea.Center.Y);
+            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
+            Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
             
             
 
@@ -222,10 +222,10 @@ namespace OCD
 
             // Draw the background wall
             spriteBatch.Draw(bgWall,
-                            titleSafeArea,
+                            fullscreen,
                             new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
             spriteBatch.Draw(splashTexture,
-                            new Vector2(titleSafeArea.Center.X, 200),
+                            new Vector2(fullscreen.Center.X, 200),
                             null,
                             new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha),
                             0,

@@ -177,7 +177,7 @@ namespace OCD
         /// <param name="fileStream">
         /// A stream containing the tile data.
         /// </param>
-        public Level(IServiceProvider serviceProvider, Stream fileStream, Stream fileStream1, int levelIndex, int lives)
+        public Level(IServiceProvider serviceProvider, Stream fileStream, Stream backgroundStream, int levelIndex, int lives)
         {
             // Create a new content manager to load content used just by this level.
             content = new ContentManager(serviceProvider, "Content");
@@ -201,7 +201,7 @@ namespace OCD
             // rows and columns as the foreground. It also goes through the same LoadTile switch,
             // so any gem, hazard, enemy or start character in it creates a live object too. A '1'
             // there replaces the player built from the foreground.
-            LoadBackground(fileStream1); //background tiles.
+            LoadBackground(backgroundStream); //background tiles.
 
             // Only the difficulty 2 HUD shows this count; this class never changes it.
             this.lives = lives;
@@ -284,13 +284,13 @@ namespace OCD
         /// <summary>
         /// Loads background tile data
         /// </summary>
-        /// <param name="fileStream1"></param>
-        private void LoadBackground(Stream fileStream1)
+        /// <param name="backgroundStream"></param>
+        private void LoadBackground(Stream backgroundStream)
         {
             // Load the level and ensure all of the lines are the same length.
             int width;
             List<string> lines = new List<string>();
-            using (StreamReader reader = new StreamReader(fileStream1))
+            using (StreamReader reader = new StreamReader(backgroundStream))
             {
                 string line = reader.ReadLine();
                 width = line.Length;
@@ -2543,9 +2543,9 @@ namespace OCD
                     tile.bouncing = true;
                     player.isOnGround = false;
                     player.jumpTime = 0.0f;
-                    // Negative Y points up on screen. The constant is written into velocity.Y, so
-                    // it is a speed, not a time: -1500 for low blocks against -1750 for high ones.
-                    player.velocity.Y = DEFAULT_BOUNCETIME;
+                    // Negative Y points up on screen: -1500 for low blocks against -1750 for high
+                    // ones.
+                    player.velocity.Y = DEFAULT_BOUNCE_VELOCITY;
                     tile.bounceSound();
 
                     if (Player.isAlive)
@@ -2586,7 +2586,7 @@ namespace OCD
                     tile.bouncing = true;
                     player.isOnGround = false;
                     player.jumpTime = 0.0f;
-                    player.velocity.Y = HIGH_BOUNCETIME;
+                    player.velocity.Y = HIGH_BOUNCE_VELOCITY;
                     tile.bounceSound();
 
                     if (Player.isAlive)
@@ -3130,11 +3130,11 @@ namespace OCD
         }
 
         //Bounce Constants Reached out for.
-        private const int DEFAULT_BOUNCETIME = -1500;
+        private const int DEFAULT_BOUNCE_VELOCITY = -1500;
         /// <summary>
         /// Both constants go into velocity.Y for bounce blocks. High blocks launch 250 units harder
         /// than low ones.
         /// </summary>
-        private const int HIGH_BOUNCETIME = -1750;
+        private const int HIGH_BOUNCE_VELOCITY = -1750;
     }
 }

@@ -355,7 +355,7 @@ namespace OCD
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-            Vector2 backgroundMarker = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
+            Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
             // Minutes alone is shown, so the hours component is dropped. A run of 1 h 2 min 3.456
             // s would read "TIME: 02:03.456".
             string timeCounter = "TIME: " + stageTime.Minutes.ToString("00") + ":" + stageTime.Seconds.ToString("00") + "." + stageTime.Milliseconds.ToString("000");
@@ -1113,7 +1113,7 @@ namespace OCD
                 // Static is drawn shifted up and left by the random offsets. The overlay is
                 // centred on the screen by using half its size as the origin.
                 spriteBatch.Draw(tvStatic, new Rectangle(-tvStaticMoveX, -tvStaticMoveY, tvStatic.Width, tvStatic.Height), Color.White);
-                spriteBatch.Draw(staticOverlay, backgroundMarker, null,
+                spriteBatch.Draw(staticOverlay, center, null,
                                  Color.White, 0.0f, new Vector2(staticOverlay.Width / 2,
                                  staticOverlay.Height / 2), 1.0f, SpriteEffects.None, 0.0f);
             }

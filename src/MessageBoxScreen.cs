@@ -115,8 +115,8 @@ namespace OCD
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             // The whole viewport is used as the area. On a 1280x720 viewport a 400x200 box lands
             // with its top-left at (440, 260), using integer halves.
-            Rectangle titleSafeArea = new Rectangle(0, 0, viewport.Width, viewport.Height);
-            Vector2 center = new Vector2(titleSafeArea.Center.X, titleSafeArea.Center.Y);
+            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
+            Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
 
             Color color = Color.White * TransitionAlpha;
 

@@ -142,13 +142,13 @@ namespace OCD
 
             if (level.movableTiles.Count > 0)
             {
-                foreach (MovableTile enemy in level.movableTiles)
+                foreach (MovableTile other in level.movableTiles)
                 {
                     // Skips any tile whose rectangle equals this one, so a tile with the same
                     // bounds is never counted as a hit.
-                    if (BoundingRectangle != enemy.BoundingRectangle)
+                    if (BoundingRectangle != other.BoundingRectangle)
                     {
-                        if (BoundingRectangle.Intersects(enemy.BoundingRectangle))
+                        if (BoundingRectangle.Intersects(other.BoundingRectangle))
                         {
                             // After an overlap it reverses and sets the velocity, but the position
                             // is not moved this frame.

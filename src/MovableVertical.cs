@@ -13,7 +13,7 @@ namespace OCD
        const float MaxWaitTime = 0.01f;
        const float MoveSpeed = 120.0f;
 
-       private Animation texture;
+       private Animation animation;
        private AnimationPlayer sprite;
         Vector2 origin;
 
@@ -50,7 +50,7 @@ namespace OCD
 
                 int left = (int)Math.Round(Position.X - origin.X) +
                     localBounds.X;
-                int top = (int)Math.Round(Position.Y - texture.FrameHeight) +
+                int top = (int)Math.Round(Position.Y - animation.FrameHeight) +
                     localBounds.Y;
 
                 return new Rectangle(left, top, localBounds.Width, localBounds.Height);
@@ -87,12 +87,12 @@ namespace OCD
 
         public void LoadContent()
         {
-            texture = new Animation(Level.Content.Load<Texture2D>("Tiles/Movable"), 0.1f, false, 1);
-            origin = new Vector2(texture.FrameWidth / 2.0f, texture.FrameHeight / 2.0f);
+            animation = new Animation(Level.Content.Load<Texture2D>("Tiles/Movable"), 0.1f, false, 1);
+            origin = new Vector2(animation.FrameWidth / 2.0f, animation.FrameHeight / 2.0f);
 
-            sprite.PlayAnimation(texture);
+            sprite.PlayAnimation(animation);
 
-            localBounds = new Rectangle(0, 0, texture.FrameWidth, texture.FrameHeight);
+            localBounds = new Rectangle(0, 0, animation.FrameWidth, animation.FrameHeight);
         }
 
         public void Update(GameTime gameTime)
@@ -104,7 +104,7 @@ namespace OCD
             float generalYPosition = Position.Y + localBounds.Height / 2 * ((int)direction);
             // Tile rows are 30 pixels and columns 40; a Y of 95 moving in direction 1 gives
             // floor(95/30) - 1 = 2.
-            int tileYLeft =
+            int tileY =
                 (int)Math.Floor(generalYPosition / Tile.Height) -
                 (int)direction;
 
@@ -125,12 +125,12 @@ namespace OCD
             {
                 // Checks the row one step ahead in tileX and the column on either side of it;
                 // Impassable and Platform tiles both make it stop.
-                if (Level.GetCollision(tileX - (int)direction, tileYLeft + (int)direction) == TileCollision.Impassable ||
-                   level.GetCollision(tileX, tileYLeft + (int)direction) == TileCollision.Impassable ||
-                   level.GetCollision(tileX + (int)direction, tileYLeft + (int)direction) == TileCollision.Impassable ||
-                   Level.GetCollision(tileX - (int)direction, tileYLeft + (int)direction) == TileCollision.Platform || 
-                   Level.GetCollision(tileX, tileYLeft + (int)direction) == TileCollision.Platform ||
-                   Level.GetCollision(tileX + (int)direction, tileYLeft + (int)direction) == TileCollision.Platform)
+                if (Level.GetCollision(tileX - (int)direction, tileY + (int)direction) == TileCollision.Impassable ||
+                   level.GetCollision(tileX, tileY + (int)direction) == TileCollision.Impassable ||
+                   level.GetCollision(tileX + (int)direction, tileY + (int)direction) == TileCollision.Impassable ||
+                   Level.GetCollision(tileX - (int)direction, tileY + (int)direction) == TileCollision.Platform || 
+                   Level.GetCollision(tileX, tileY + (int)direction) == TileCollision.Platform ||
+                   Level.GetCollision(tileX + (int)direction, tileY + (int)direction) == TileCollision.Platform)
                 {
                     velocity = new Vector2(0, 0);
                     // MaxWaitTime is 0.01 s, so the pause before turning back lasts about one

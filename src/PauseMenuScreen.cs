@@ -234,12 +234,12 @@ namespace OCD
 
             ScreenManager.SpriteBatch.Begin();
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle titleSafeArea = new Rectangle(0, 0,
+            Rectangle fullscreen = new Rectangle(0, 0,
                 viewport.Width,
                 viewport.Height);
             // Screen centre, used to centre the pause box over the whole viewport.
-            Vector2 viewportSize = new Vector2(titleSafeArea.Center.X, titleSafeArea.Center.Y);
-            ScreenManager.SpriteBatch.Draw(pauseBox, new Vector2(viewportSize.X - pauseBox.Width / 2, viewportSize.Y - pauseBox.Height / 2), Color.White);
+            Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
+            ScreenManager.SpriteBatch.Draw(pauseBox, new Vector2(center.X - pauseBox.Width / 2, center.Y - pauseBox.Height / 2), Color.White);
             // Fixed arrow positions, one for each of the four entries in the order they were
             // added.
             if (selectedEntry == 0) { ScreenManager.SpriteBatch.Draw(arrow, new Vector2(475, 314), Color.White); }

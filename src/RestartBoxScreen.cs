@@ -14,7 +14,7 @@ namespace OCD
     {
         #region Fields
 
-        Texture2D exitBox;
+        Texture2D restartBox;
 
         #endregion
 
@@ -56,7 +56,7 @@ namespace OCD
         public override void LoadContent()
         {
             ContentManager content = ScreenManager.Game.Content;
-            exitBox = content.Load<Texture2D>("Backgrounds/RestartStageBox");
+            restartBox = content.Load<Texture2D>("Backgrounds/RestartStageBox");
         }
 
         public override void HandleInput(InputState input)
@@ -103,7 +103,7 @@ namespace OCD
 
             // Integer halving puts odd-sized images on whole pixels. For example, a 301-wide box
             // starts 150 pixels left of centre.
-            spriteBatch.Draw(exitBox, new Vector2(center.X - exitBox.Width / 2, center.Y - exitBox.Height / 2), Color.White);
+            spriteBatch.Draw(restartBox, new Vector2(center.X - restartBox.Width / 2, center.Y - restartBox.Height / 2), Color.White);
 
             spriteBatch.End();
         }

@@ -29,7 +29,7 @@ namespace OCD
         /// Rotation in radians; starts at PiOver2 (pointing down in screen space) and changes by at
         /// most cannonTurnSpeed per update, so a full half-turn takes about 126 updates.
         /// </summary>
-        private float cameraAngle = MathHelper.PiOver2;
+        private float cannonAngle = MathHelper.PiOver2;
         // Loaded Texture
         private Texture2D cannonTexture;
         private Texture2D cannonFiring;
@@ -143,7 +143,7 @@ namespace OCD
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
            
             // Update the camera to chase the new target.
-            cameraAngle = TurnToFace(Position, new Vector2(level.Player.Position.X, level.Player.Position.Y - (level.Player.BoundingRectangle.Height / 2)), cameraAngle, cannonTurnSpeed);
+            cannonAngle = TurnToFace(Position, new Vector2(level.Player.Position.X, level.Player.Position.Y - (level.Player.BoundingRectangle.Height / 2)), cannonAngle, cannonTurnSpeed);
 
             // Once spawnTime reaches zero it stays zero, so the firing branch runs every update
             // after that.
@@ -198,7 +198,7 @@ namespace OCD
                     bullet.position = new Vector2(Position.X - (bullet.sprite.Width / 2), Position.Y - (bullet.sprite.Height / 2));
                     // Speed is 10 pixels per update along the current angle, not scaled by elapsed
                     // time.
-                    bullet.velocity = new Vector2((float)Math.Cos(cameraAngle), (float)Math.Sin(cameraAngle)) * 10.0f;
+                    bullet.velocity = new Vector2((float)Math.Cos(cannonAngle), (float)Math.Sin(cannonAngle)) * 10.0f;
                     break;
                 }
             }
@@ -270,11 +270,11 @@ namespace OCD
 
             // Wrap the difference so the turret takes the shorter way round: a raw 3.5 rad becomes
             // about -2.78 rad.
-            float engineDifference = WrapAngle(desiredAngle - currentAngle);
+            float difference = WrapAngle(desiredAngle - currentAngle);
 
-            engineDifference = MathHelper.Clamp(engineDifference, -turnSpeed, turnSpeed);
+            difference = MathHelper.Clamp(difference, -turnSpeed, turnSpeed);
 
-            return WrapAngle(currentAngle + engineDifference);
+            return WrapAngle(currentAngle + difference);
         }
 
         //local implementation of Math helper method
@@ -304,14 +304,14 @@ namespace OCD
             if (isFiring)
             {
                 // Firing sprite assigned.
-                spriteBatch.Draw(cannonFiring, Position, null, Color.White, cameraAngle, Origin, 1.0f, SpriteEffects.None, 0.0f);
+                spriteBatch.Draw(cannonFiring, Position, null, Color.White, cannonAngle, Origin, 1.0f, SpriteEffects.None, 0.0f);
 
             }
 
             if (!isFiring)
             {
                 // Turret sprite assigned.
-                spriteBatch.Draw(cannonTexture, Position, null, Color.White, cameraAngle, Origin, 1.0f, SpriteEffects.None, 0.0f);
+                spriteBatch.Draw(cannonTexture, Position, null, Color.White, cannonAngle, Origin, 1.0f, SpriteEffects.None, 0.0f);
 
             }
 

@@ -77,10 +77,10 @@ namespace OCD
             sprite.PlayAnimation(travelLeft);
 
             // Calculate bounds within texture size.
-            int displacement = (int)(travelLeft.FrameWidth * 0.99);
-            int sideOffset = (travelLeft.FrameWidth - displacement) / 2;
+            int width = (int)(travelLeft.FrameWidth * 0.99);
+            int sideOffset = (travelLeft.FrameWidth - width) / 2;
             int height = travelLeft.FrameHeight;
-            localBounds = new Rectangle(sideOffset, travelLeft.FrameHeight - height, displacement, height);
+            localBounds = new Rectangle(sideOffset, travelLeft.FrameHeight - height, width, height);
         }
         public void Update(GameTime gameTime)
         {

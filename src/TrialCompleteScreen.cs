@@ -40,10 +40,10 @@ namespace OCD
         public TrialCompleteScreen(int levelIndex, TimeSpan stageTime)
             : base("")
         {
-            MenuEntry AContinueMenuEntry = new MenuEntry("Continue");
+            MenuEntry continueMenuEntry = new MenuEntry("Continue");
 
-            AContinueMenuEntry.Selected += continueMenuEntrySelected;
-            MenuEntries.Add(AContinueMenuEntry);
+            continueMenuEntry.Selected += continueMenuEntrySelected;
+            MenuEntries.Add(continueMenuEntry);
 
             TransitionOnTime = TimeSpan.FromSeconds(0.0f);
             TransitionOffTime = TimeSpan.FromSeconds(0.0f);

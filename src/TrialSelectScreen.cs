@@ -167,11 +167,11 @@ namespace OCD
                 // the same rectangle.
                 spriteBatch.Draw(noStar, new Rectangle(637, 364, noStar.Width, noStar.Height), new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
                 // Minutes drops whole hours, so a best of 1:02:03 would read 02:03.
-                string timeO = "PERSONAL BEST: " + PressStartScreen.trialBest.Minutes.ToString("00") + ":" + PressStartScreen.trialBest.Seconds.ToString("00") + "." + PressStartScreen.trialBest.Milliseconds.ToString("000");
+                string personalBest = "PERSONAL BEST: " + PressStartScreen.trialBest.Minutes.ToString("00") + ":" + PressStartScreen.trialBest.Seconds.ToString("00") + "." + PressStartScreen.trialBest.Milliseconds.ToString("000");
                 // A best time of a day or more counts as no time set, and dashes are shown
                 // instead.
                 if (PressStartScreen.trialBest < TimeSpan.FromDays(1d))
-                    spriteBatch.DrawString(font, timeO, new Vector2(587, 331), new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
+                    spriteBatch.DrawString(font, personalBest, new Vector2(587, 331), new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
                 else
                     spriteBatch.DrawString(font, "PERSONAL BEST: --:--", new Vector2(613, 331), new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha));
 

@@ -106,7 +106,7 @@ namespace OCD
             spriteBatch.Begin();
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
-            Vector2 fullscreenVector = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
+            Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
 
 
             spriteBatch.Draw(bgWall, fullscreen,
@@ -131,7 +131,7 @@ namespace OCD
             {
                 spriteBatch.Draw(tvStatic, new Rectangle(-tvStaticMoveX, -tvStaticMoveY, tvStatic.Width, tvStatic.Height), Color.White);
 
-                spriteBatch.Draw(staticOverlay, fullscreenVector, null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha),
+                spriteBatch.Draw(staticOverlay, center, null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha),
               0f, new Vector2(staticOverlay.Width / 2, staticOverlay.Height / 2), 1f, SpriteEffects.None, 0);
 
 

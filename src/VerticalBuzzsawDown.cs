@@ -99,9 +99,9 @@ namespace OCD
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Milliseconds are used directly as radians. At 16.7 ms per frame the angle drops 16.7
             // and then wraps.
-            float rotation = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+            float deltaMilliseconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
-            RotationAngle -= rotation;
+            RotationAngle -= deltaMilliseconds;
             float circle = MathHelper.TwoPi;
             // C# % keeps the sign of the left operand, so the angle stays between -2π and 0.
             RotationAngle %= circle;
@@ -110,9 +110,9 @@ namespace OCD
             float y = Position.Y + ((texture.Height / 2) * (int)direction);
             // Stepped back one tile against direction. The check below adds direction again, so it
             // tests the row that holds the leading edge.
-            int saw_Left_Boundary = (int)Math.Floor(y / Tile.Height) - (int)direction;
+            int tileY = (int)Math.Floor(y / Tile.Height) - (int)direction;
 
-            int saw_Vertical_Boundary = (int)Math.Floor(Position.X / Tile.Width);
+            int tileX = (int)Math.Floor(Position.X / Tile.Width);
 
             if (waitTime > 0)
             {
@@ -129,7 +129,7 @@ namespace OCD
             {
                 // Tests the saw's own column and one column to each side of it. If any one is
                 // impassable, the saw stops.
-                if (Level.GetCollision(saw_Vertical_Boundary - (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable || level.GetCollision(saw_Vertical_Boundary, saw_Left_Boundary + (int)direction) == TileCollision.Impassable || level.GetCollision(saw_Vertical_Boundary + (int)direction, saw_Left_Boundary + (int)direction) == TileCollision.Impassable)
+                if (Level.GetCollision(tileX - (int)direction, tileY + (int)direction) == TileCollision.Impassable || level.GetCollision(tileX, tileY + (int)direction) == TileCollision.Impassable || level.GetCollision(tileX + (int)direction, tileY + (int)direction) == TileCollision.Impassable)
                 {
                     velocity = new Vector2(0, 0);
                     waitTime = MaxWaitTime;
