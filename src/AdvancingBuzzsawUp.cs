@@ -138,7 +138,7 @@ namespace OCD
                 if (!stop)
                 {
                     // 120 px/s times elapsed gives about 2 px per frame at 60 fps.
-                    velocity = new Vector2(0, (int)direction * MoveSpeed * (float)elapsed);
+                    velocity = new Vector2(0, (int)direction * MoveSpeed * elapsed);
                     position = position + velocity;
                 }
                 else

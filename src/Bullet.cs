@@ -34,7 +34,7 @@ namespace OCD
             this.sprite = loadedTexture;
             // Integer division, so odd texture sizes round the center down: a 7x5 sprite gives (3,
             // 2).
-            this.center = new Vector2((float)(sprite.Width / 2), (float)(sprite.Height / 2));
+            this.center = new Vector2(sprite.Width / 2, sprite.Height / 2);
             this.velocity = Vector2.Zero;
             // New bullets start inactive; a caller has to set alive and velocity to fire one.
             this.alive = false;

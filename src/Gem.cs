@@ -69,16 +69,16 @@ namespace OCD
                     // The circle is centred half a frame above Position, since the gem is drawn
                     // from its bottom. Example: with a 32 px frame the radius is 38 when fast and
                     // about 18.8 otherwise.
-                    BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), (float)spin.FrameHeight + 6);
+                    BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), spin.FrameHeight + 6);
                 }           
                 else
                 {
-                    BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), (float)spin.FrameHeight / 1.7f);
+                    BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), spin.FrameHeight / 1.7f);
                 }
             }
             else if (level.isDemo)
             {
-                BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), (float)spin.FrameHeight / 1.7f);
+                BoundingCircle = new Circle(new Vector2(Position.X, Position.Y - (spin.FrameHeight / 2)), spin.FrameHeight / 1.7f);
             }
         }
 

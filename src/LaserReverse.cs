@@ -92,7 +92,7 @@ namespace OCD
             int width = laser.FrameWidth;
             int left = (laser.FrameWidth - width) / 2;
 
-            int height = (int)(laser.FrameHeight);
+            int height = laser.FrameHeight;
             int top = laser.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
         }

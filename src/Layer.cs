@@ -46,9 +46,9 @@ namespace OCD
             float currentPositionYAxis = cameraPositionYAxis * ScrollRate;
 
             // Floor rather than a cast, so negative positions pick the tile to the left.
-            int leftTextureIndex = (int)Math.Floor((double)(currentPositionXAxis / width));
+            int leftTextureIndex = (int)Math.Floor(currentPositionXAxis / width);
             int rigtTextureIndex = leftTextureIndex + 1;
-            int topTextureIndex = (int)Math.Floor((double)(currentPositionYAxis / height));
+            int topTextureIndex = (int)Math.Floor(currentPositionYAxis / height);
             int buttomTextureIndex = topTextureIndex + 1;
 
             // This leaves the negated offset within one tile: with width 800 and position 500, the

@@ -80,11 +80,11 @@ namespace OCD
             sprite.PlayAnimation(spikeUpStatic);
 
             // Calculate bounds within texture size.            
-            int width = (int)(spikeUp.FrameWidth);
+            int width = spikeUp.FrameWidth;
             // Width and height equal the whole frame, so the offsets are zero and the hit box is
             // the full frame.
             int left = (spikeUp.FrameWidth - width) / 2;
-            int height = (int)(spikeUp.FrameHeight);
+            int height = spikeUp.FrameHeight;
             int top = spikeUp.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
         }

@@ -76,9 +76,9 @@ namespace OCD
 
             sprite.PlayAnimation(spikeUpStatic);
 
-            int width = (int)(spikeUp.FrameWidth);
+            int width = spikeUp.FrameWidth;
             int left = (spikeUp.FrameWidth - width) / 2;
-            int height = (int)(spikeUp.FrameHeight);
+            int height = spikeUp.FrameHeight;
             // Bounds use the full frame size with left at 0, shifted 8 pixels down from the frame
             // top.
             int top = (spikeUp.FrameHeight - height) + 8 ;

@@ -99,7 +99,7 @@ namespace OCD
             // the whole frame.
             int left = (spikeUp.FrameWidth - width) / 2;
 
-            int height = (int)(spikeUp.FrameHeight);
+            int height = spikeUp.FrameHeight;
             int top = spikeUp.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
         }

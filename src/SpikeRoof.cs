@@ -71,7 +71,7 @@ namespace OCD
             // A factor of 1.0 gives the full frame width, making left and top both 0.
             int width = (int)(spike.FrameWidth * 1.0);
             int left = (spike.FrameWidth - width) / 2;
-            int height = (int)(spike.FrameHeight);
+            int height = spike.FrameHeight;
             int top = (spike.FrameHeight - height);
             localBounds = new Rectangle(left, top, width, height);
      

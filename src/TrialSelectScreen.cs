@@ -228,7 +228,7 @@ namespace OCD
                 // The static layer uses Color.White and ignores the transition fade.
                 spriteBatch.Draw(tvStatic, new Rectangle(-(tvStaticMoveX), -(tvStaticMoveY),
                     tvStatic.Width, tvStatic.Height), Color.White);
-                spriteBatch.Draw(staticOverlay, viewportCenter, null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha), 0, new Vector2((float)(staticOverlay.Width / 2), (float)(staticOverlay.Height / 2)), 1, SpriteEffects.None, 0);
+                spriteBatch.Draw(staticOverlay, viewportCenter, null, new Color(TransitionAlpha, TransitionAlpha, TransitionAlpha), 0, new Vector2(staticOverlay.Width / 2, staticOverlay.Height / 2), 1, SpriteEffects.None, 0);
             }
             // The TV frame goes on last, full brightness, so it sits over the static and the menu.
             spriteBatch.Draw(tV, new Rectangle(0, 0, tV.Width, tV.Height), Color.White);

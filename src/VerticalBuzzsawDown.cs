@@ -138,7 +138,7 @@ namespace OCD
                 {
                     // This is already a per-frame displacement: 120 px/s times elapsed, about 2 px
                     // at 60 fps.
-                    velocity = new Vector2(0, (int)direction * MoveSpeed * (float)elapsed);
+                    velocity = new Vector2(0, (int)direction * MoveSpeed * elapsed);
                     position = position + velocity;
                 }
             }
