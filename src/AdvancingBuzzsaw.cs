@@ -134,10 +134,6 @@ namespace OCD
                 RotationAngle -= milliseconds;
                 float circle = MathHelper.Pi * 2;
                 RotationAngle %= circle;
-                float positionX = Position.X + texture.Width / 2 * (int)Direction;
-                //figure out where we are and where we are going
-                int tileX = (int)Math.Floor(positionX / Tile.Width) - (int)Direction;
-                int tileY = (int)Math.Floor(Position.Y / Tile.Height);
 
                 if (!stop)
                 {

@@ -19,11 +19,7 @@ namespace OCD
         {
             get
             {
-                var x = (int)this.position.X;
-                var width = this.sprite.Width;
-                var y = (int)this.position.Y;
-                var height = this.sprite.Height;
-                return new Rectangle(x, y, width, height);
+                return new Rectangle((int)this.position.X, (int)this.position.Y, this.sprite.Width, this.sprite.Height);
             }
         }
 

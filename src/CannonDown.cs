@@ -85,14 +85,12 @@ namespace OCD
         {
             // Clamped at zero so the hit flash check in Draw sees an expired timer and does not
             // keep counting down forever.
-            hitReset = hitReset -= gameTime.ElapsedGameTime;
+            hitReset -= gameTime.ElapsedGameTime;
 
             if (hitReset < TimeSpan.Zero)
             {
                 hitReset = TimeSpan.Zero;
             }
-
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             if (fireTime > 0)
             {

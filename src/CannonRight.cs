@@ -100,8 +100,6 @@ namespace OCD
             if (hitReset < TimeSpan.Zero)
                 hitReset = TimeSpan.Zero;
 
-            float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             if (fireTime > 0.0f)
             {
                 // Clamped at zero so one long frame cannot leave fireTime negative before the

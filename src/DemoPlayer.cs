@@ -570,9 +570,7 @@ namespace OCD
                 flip = SpriteEffects.None;
             }
 
-            Color color = Color.White;
-
-            sprite.Draw(gameTime, spriteBatch, Position, flip, color);
+            sprite.Draw(gameTime, spriteBatch, Position, flip, Color.White);
 
             
         }

@@ -72,7 +72,6 @@ namespace OCD
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
             Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
-            Color color = Color.White * (TransitionAlpha);
 
             spriteBatch.Begin();
             // Centred horizontally and placed 59 pixels above the screen centre, at the image's

@@ -158,8 +158,6 @@ namespace OCD
                         Vector2 depth = RectangleExtensions.GetIntersectionDepth(bounds, otherTileBounds);
                         if (depth != Vector2.Zero)
                         {
-                            float absDepthY = Math.Abs(depth.Y);
-
                             // Only the Y overlap is resolved because the crusher moves only
                             // vertically. Bounds are refreshed so later tiles test against the
                             // corrected position.
@@ -186,7 +184,7 @@ namespace OCD
                 {
                     // The countdown runs only while the tile below is solid, so the pause starts
                     // on contact.
-                    waitTime = waitTime -= gameTime.ElapsedGameTime;
+                    waitTime -= gameTime.ElapsedGameTime;
                     velocity = new Vector2(0, 0);
                     // The thud plays only in the first 0.02 s of the pause, about one frame, so it
                     // sounds once per landing.

@@ -224,8 +224,6 @@ namespace OCD
 
                         if (depth != Vector2.Zero)
                         {
-                            float absDepthY = Math.Abs(depth.Y);
-
                             // Only the vertical depth is applied, so the block is never pushed
                             // sideways.
                             position = new Vector2(position.X, position.Y + depth.Y);

@@ -163,7 +163,6 @@ namespace OCD
                         Vector2 depth = RectangleExtensions.GetIntersectionDepth(bounds, tileBounds);
                         if (depth != Vector2.Zero)
                         {
-                            float absDepthY = Math.Abs(depth.Y);
                             // The block is pushed out only vertically. Bounds are recomputed after
                             // each push so later tiles test against the moved box.
                             position = new Vector2(position.X, position.Y + depth.Y);

@@ -119,10 +119,6 @@ namespace OCD
                 bounce = (float)Math.Sin(t) * bounceHeight * fall.FrameHeight;
             }
 
-            float playerY = Position.Y + localBounds.Height / 2 * (int)direction;
-            int ty = (int)Math.Floor(playerY / Tile.Height) - (int)direction;
-            int tx = (int)Math.Floor(Position.X / Tile.Width);
-
             // Falling latches: once set it stays true even after the player steps off.
             if (playerIsOn == true)
             {

@@ -115,9 +115,6 @@ namespace OCD
                 bounce = (float)Math.Sin(t) * 0.25f * fall.FrameHeight;
             }
 
-            float yOffset = Position.Y + (localBounds.Height * (int)this.direction)/2;
-            int y = (int)Math.Floor(yOffset / Tile.Height) - (int)this.direction;
-            int x = (int)Math.Floor((Position.X) / Tile.Width);
             #endregion
             // Nothing in this class ever clears falling, so once the player steps on, the tile
             // stays falling even after the player leaves.

@@ -100,7 +100,7 @@ namespace OCD
                 // last gem is collected.
                 if (level.gems.Count > 0)
                 {
-                    stageTime = this.stageTime += gameTime.ElapsedGameTime;
+                    stageTime += gameTime.ElapsedGameTime;
                 }
 
                 // Waits for the death timer to expire before costing a life, so the death

@@ -92,8 +92,6 @@ namespace OCD
         }
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            
             onTimer -= gameTime.ElapsedGameTime;
 
             // Lethal during the second half of the cycle, from 1.5 s down to zero.

@@ -66,10 +66,8 @@ namespace OCD
 
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             // Counts down from 3.0 s. When it is at or below 1.5 s the beam is on.
-            onTimer = onTimer -= gameTime.ElapsedGameTime;
+            onTimer -= gameTime.ElapsedGameTime;
 
             if (onTimer <= TimeSpan.FromSeconds(1.5))
             {

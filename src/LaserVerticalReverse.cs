@@ -86,8 +86,6 @@ namespace OCD
 
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             onTimer -= gameTime.ElapsedGameTime;
 
             // With 3 s total, this split gives 1.5 s on and 1.5 s off.

@@ -49,7 +49,6 @@ namespace OCD
             int leftTextureIndex = (int)Math.Floor(currentPositionXAxis / width);
             int rigtTextureIndex = leftTextureIndex + 1;
             int topTextureIndex = (int)Math.Floor(currentPositionYAxis / height);
-            int buttomTextureIndex = topTextureIndex + 1;
 
             // This leaves the negated offset within one tile: with width 800 and position 500, the
             // left copy is at -500 and the right at 300, covering up to 800 pixels.

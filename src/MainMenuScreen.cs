@@ -96,10 +96,8 @@ namespace OCD
         /// </summary>
         void ExitMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            const string message = null;
-
             // Exit only asks for confirmation here; the game quits only when Accepted fires.
-            ExitBoxScreen confirmExitMessageBox = new ExitBoxScreen(message);
+            ExitBoxScreen confirmExitMessageBox = new ExitBoxScreen(null);
 
             confirmExitMessageBox.Accepted += ConfirmExitMessageBoxAccepted;
 

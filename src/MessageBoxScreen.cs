@@ -118,8 +118,6 @@ namespace OCD
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
             Vector2 center = new Vector2(fullscreen.Center.X, fullscreen.Center.Y);
 
-            Color color = Color.White * TransitionAlpha;
-
             spriteBatch.Begin();
             // Tinted plain White, so the box is always drawn fully opaque.
             spriteBatch.Draw(exitBox, new Vector2(center.X - exitBox.Width / 2, center.Y - exitBox.Height / 2), Color.White);

@@ -96,8 +96,6 @@ namespace OCD
                                                 viewport.Height);
             Vector2 center = new Vector2(rect.Center.X, rect.Center.Y);
 
-            Color backgroundColor = Color.White * TransitionAlpha;
-
             spriteBatch.Begin();
 
 

@@ -91,8 +91,6 @@ namespace OCD
 
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             // Phases, counting down from 5 s: 5.5–5 shake raised; 5–3 down and off; 3–2.5 shake;
             // 2.5–0.5 up and on; 0.5–0 shake raised. isOn keeps its previous value during the
             // shakes.

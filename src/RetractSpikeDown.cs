@@ -88,8 +88,6 @@ namespace OCD
 
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             onTimer -= gameTime.ElapsedGameTime;
 
             //sound on

@@ -85,7 +85,6 @@ namespace OCD
         }
         public void Update(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             onTimer -= gameTime.ElapsedGameTime;
 
             // The sound window is one frame wide, the frame that passes 2.5 s for the sink and 5 s

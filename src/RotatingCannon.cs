@@ -140,9 +140,7 @@ namespace OCD
                 hitReset = TimeSpan.Zero;
             }
 
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-           
-            // Update the camera to chase the new target.
+            // Update the cannon to chase the new target.
             cannonAngle = TurnToFace(Position, new Vector2(level.Player.Position.X, level.Player.Position.Y - (level.Player.BoundingRectangle.Height / 2)), cannonAngle, cannonTurnSpeed);
 
             // Once spawnTime reaches zero it stays zero, so the firing branch runs every update

@@ -80,8 +80,6 @@ namespace OCD
         
         public void Update(GameTime gameTime)
         {
-            float velocity = (float)gameTime.ElapsedGameTime.TotalSeconds;
-           
         }
 
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
